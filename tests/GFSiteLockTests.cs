@@ -1,5 +1,11 @@
+using System;
+using System.IO;
+using System.Linq;
+using SiteLockStrings;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // The stand-in's state is static (the page's address, standard output), so every test stays in
 // this one class and none runs beside another.
@@ -8,6 +14,22 @@ public class GFSiteLockTests
     private static GFSiteLock NewSiteLock()
     {
         return new GameObject("SiteLock").AddComponent<GFSiteLock>();
+    }
+
+    private static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     [Fact]
@@ -44,5 +66,38 @@ public class GFSiteLockTests
             Application.absoluteURL = page;
             Assert.False(siteLock.IsOnValidHost());
         }
+    }
+
+    [Fact]
+    public void UnknownHostIsBlockedBehindOverlay()
+    {
+        Application.absoluteURL = "https://unknown.example/game/";
+        GFSiteLock siteLock = NewSiteLock();
+        bool passed = true;
+        string log = Output(() => passed = siteLock.CheckSiteLock());
+
+        Assert.False(passed);
+        Assert.Contains(StringTable.SiteLockBlockedMessage(), log);
+        Canvas canvas = Object.FindObjectsOfType<Canvas>().Last();
+        Assert.Equal(RenderMode.ScreenSpaceOverlay, canvas.renderMode);
+        Assert.Equal(1000, canvas.sortingOrder);
+        Image panel = canvas.gameObject.GetComponentInChildren<Image>();
+        Assert.Equal(StringTable.PanelObjectName(), panel.gameObject.name);
+        Assert.Equal(Color.red, panel.color);
+        Button button = panel.gameObject.GetComponentInChildren<Button>();
+        Assert.Same(panel.gameObject.transform, button.gameObject.transform.parent);
+        Assert.Equal(StringTable.ButtonLabel(), button.gameObject.GetComponentInChildren<Text>().text);
+        Text message = Object.FindObjectsOfType<Text>().Last();
+        Assert.Same(panel.gameObject.transform, message.gameObject.transform.parent);
+        Assert.Equal(StringTable.MessageText(), message.text);
+    }
+
+    [Fact]
+    public void OverlayButtonOpensRedirectAddress()
+    {
+        Application.absoluteURL = "https://unknown.example/";
+        NewSiteLock().CheckSiteLock();
+        Button button = Object.FindObjectsOfType<Button>().Last();
+        Assert.Equal("OpenURL " + StringTable.RedirectUrl(), Output(button.onClick.Invoke).Trim());
     }
 }

@@ -8,7 +8,13 @@ namespace UnityEngine
 {
     public class Object
     {
+        internal static readonly List<Object> created = new List<Object>();
         public string name;
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return created.OfType<T>().ToArray();
+        }
 
         // Nothing loads scenes here, so every object already stays.
         public static void DontDestroyOnLoad(Object target)
@@ -45,6 +51,7 @@ namespace UnityEngine
             T component = new T();
             component.gameObject = this;
             components.Add(component);
+            created.Add(component);
             return component;
         }
 
