@@ -20,6 +20,10 @@ public class GFSiteLock : MonoBehaviour
         networkHosts = new string[] { StringTable.NetworkHostPrimary(), StringTable.NetworkHostSecondary(), StringTable.NetworkHostTertiary(), StringTable.NetworkHostQuaternary() };
         Debug.Log(StringTable.LockInitializedMessage());
     }
+    private void Start()
+    {
+        CheckSiteLock();
+    }
     public bool CheckSiteLock()
     {
         if (!IsOnValidHost())

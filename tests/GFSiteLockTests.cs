@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using SiteLockStrings;
@@ -99,5 +100,27 @@ public class GFSiteLockTests
         NewSiteLock().CheckSiteLock();
         Button button = Object.FindObjectsOfType<Button>().Last();
         Assert.Equal("OpenURL " + StringTable.RedirectUrl(), Output(button.onClick.Invoke).Trim());
+    }
+
+    [Fact]
+    public void ExampleOnUnknownAddressIsBlockedAndClickOpensHomeSite()
+    {
+        string example = Path.Combine(AppContext.BaseDirectory, "Example.dll");
+        string[] arguments = { "exec", example, "https://unknown.example/", "click" };
+        Process player = Process.Start(new ProcessStartInfo("dotnet", arguments) { RedirectStandardOutput = true });
+        string printed = player.StandardOutput.ReadToEnd();
+        player.WaitForExit();
+
+        string[] expected =
+        {
+            StringTable.LockInitializedMessage(),
+            StringTable.SiteLockBlockedMessage(),
+            "Redirect " + NewSiteLock().redirectUrl,
+            StringTable.ButtonLabel(),
+            StringTable.MessageText(),
+            "OpenURL " + StringTable.RedirectUrl(),
+        };
+        Assert.Equal(0, player.ExitCode);
+        Assert.Equal(string.Join(Environment.NewLine, expected) + Environment.NewLine, printed);
     }
 }

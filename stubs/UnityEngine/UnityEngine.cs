@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -52,6 +53,8 @@ namespace UnityEngine
             component.gameObject = this;
             components.Add(component);
             created.Add(component);
+            // As the engine does before the first frame, a component that has Start is sent it.
+            typeof(T).GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
             return component;
         }
 
