@@ -31,7 +31,7 @@ public class GFSiteLock : MonoBehaviour
             Debug.Log(StringTable.SiteLockBlockedMessage());
             // The notice is logged and the overlay built before Redirect is called, and false is
             // returned either way.
-            Subject();
+            ShowWarningOverlay();
             Redirect(redirectUrl);
             return false;
         }
@@ -104,7 +104,7 @@ public class GFSiteLock : MonoBehaviour
     {
         return FromArrayOfHost(networkHosts);
     }
-    private void Subject()
+    private void ShowWarningOverlay()
     {
 
         GameObject canvasObj = new GameObject(StringTable.OverlayObjectName());
