@@ -117,15 +117,15 @@ public class GFSiteLock : MonoBehaviour
         canvas.sortingOrder = 1000;
         canvasObj.AddComponent<CanvasScaler>();
         canvasObj.AddComponent<GraphicRaycaster>();
-        GameObject dogPanel = new GameObject(StringTable.PanelObjectName());
-        dogPanel.transform.SetParent(canvasObj.transform, false);
-        Image panelImage = dogPanel.AddComponent<Image>();
+        GameObject panel = new GameObject(StringTable.PanelObjectName());
+        panel.transform.SetParent(canvasObj.transform, false);
+        Image panelImage = panel.AddComponent<Image>();
         panelImage.color = Color.red;
-        dogPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 150);
+        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 150);
         DefaultControls.Resources uiResources = new DefaultControls.Resources();
 
         GameObject button = DefaultControls.CreateButton(uiResources);
-        button.transform.SetParent(dogPanel.transform, false);
+        button.transform.SetParent(panel.transform, false);
         // This reads StringTable directly, not the redirectUrl field, so editing the field does
         // not change where the button goes.
         button.GetComponent<Button>().onClick.AddListener(() => Application.OpenURL(StringTable.RedirectUrl()));
@@ -136,7 +136,7 @@ public class GFSiteLock : MonoBehaviour
         buttonRect.anchoredPosition = new Vector2(0, -35);
         buttonRect.sizeDelta = new Vector2(200, 40);
         GameObject textObj = DefaultControls.CreateText(uiResources);
-        textObj.transform.SetParent(dogPanel.transform, false);
+        textObj.transform.SetParent(panel.transform, false);
         RectTransform textRect = textObj.GetComponent<RectTransform>();
         textRect.anchoredPosition = new Vector2(0, 30);
         textRect.sizeDelta = new Vector2(300, 70);
